@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace RENLEZA.UI.Nodes
+{
+    public class MenuChild : MenuNode
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Unity serializes enum fields by value, so reordering members changes saved settings.
+/// </summary>
+public enum ToggleAction
+{
+	Ignore,
+	Enable,
+	Disable,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Utility
+{
+	[ExecuteInEditMode]
+	public class MakeBuildLevel : MonoBehaviour
+	{
+	}
+}
