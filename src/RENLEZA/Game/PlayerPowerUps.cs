@@ -2,7 +2,6 @@ using UnityEngine;
 using RENLEZA.Game.Destroy;
 using RENLEZA.Game.Attack;
 using RENLEZA.Game.Move;
-using RENLEZA.UI.Screens.CampaignMap;
 
 namespace RENLEZA.Game
 {

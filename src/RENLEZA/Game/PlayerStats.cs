@@ -2,8 +2,6 @@ using UnityEngine;
 using RENLEZA.Game.Destroy;
 using RENLEZA.Game.Attack;
 using RENLEZA.Game.Attack.Targets;
-using RENLEZA.UI.Screens.Rating;
-using RENLEZA.UI.Screens.CampaignMap;
 
 namespace RENLEZA.Game
 {
@@ -117,7 +115,7 @@ namespace RENLEZA.Game
 
         void CountFinalStats(GameResult result)
         {
-            var isWon = result == GameResult.Won;
+            var isWon = result == GameResult.Victory;
             // A second call only logs. It still recomputes, saves and raises the event again.
             if (FinalStatsReady)
             {

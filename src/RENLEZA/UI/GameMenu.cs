@@ -35,6 +35,8 @@ namespace RENLEZA.UI
         protected override void Awake()
         {
             base.Awake();
+            GameGUI.OnCurrent_A += MenuNode_OnGameGUI;
+            PauseMenu.OnCurrent_A += MenuNode_OnPause;
             GameEvents.instance.OnGameOver += OnGameOver;
             GameEvents.instance.OnGameStarted += ShowGameGUI;
             NetLevelSetup.Instance.OnGameReady += OnGameReady;
@@ -83,11 +85,11 @@ namespace RENLEZA.UI
         }
 
         /// <summary>
-        /// Every result other than WIN goes to the lose menu.
+        /// Every result other than Victory goes to the lose menu.
         /// </summary>
         private void OnGameOver(GameResult result)
         {
-            if (result == GameResult.WIN)
+            if (result == GameResult.Victory)
             {
                 MoveTo(WinMenu);
             }

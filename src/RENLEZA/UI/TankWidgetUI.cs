@@ -1,5 +1,4 @@
 using UnityEngine;
-using RENLEZA.GameInformation;
 
 namespace RENLEZA.UI
 {

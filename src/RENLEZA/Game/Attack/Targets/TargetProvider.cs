@@ -75,8 +75,8 @@ namespace RENLEZA.Game.Attack.Targets
 
         public Target GetTarget(AttackerAI attacker, Target currentTarget)
         {
-            // ChangeOnlyByPriority keeps the current target while it stays visible.
-            if (currentTarget != null && attacker.ChangeTarget == ChangeTarget.ChangeOnlyByPriority)
+            // StickToCurrentTarget keeps the current target while it stays visible.
+            if (currentTarget != null && attacker.ChangeTarget == ChangeTarget.StickToCurrentTarget)
             {
                 if (TargetIsVisible(attacker.transform, currentTarget.transform))
                     return currentTarget;
