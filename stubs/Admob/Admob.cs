@@ -55,9 +55,17 @@ namespace admob {
 			Raise(AdmobEvent.onAdClosed, string.Empty);
 		}
 
+		/// <summary>
+		/// A listener whose component has been destroyed (a world ended by a test) is skipped.
+		/// </summary>
 		private void Raise(string eventName, string msg) {
-			if (interstitialEventHandler != null)
-				interstitialEventHandler(eventName, msg);
+			if (interstitialEventHandler == null)
+				return;
+			foreach (AdmobEventHandler handler in interstitialEventHandler.GetInvocationList()) {
+				UnityEngine.Object owner = handler.Target as UnityEngine.Object;
+				if (ReferenceEquals(owner, null) || owner != null)
+					handler(eventName, msg);
+			}
 		}
 	}
 }

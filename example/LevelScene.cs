@@ -1,0 +1,9 @@
+namespace Example
+{
+    public static class LevelScene
+    {
+        public static void Build(int level)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Example
+{
+    public static class ShopScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}
