@@ -155,10 +155,15 @@ namespace Example
             return new AudioClip(name, length);
         }
 
+        /// <summary>One shared material a name, as a project's material assets are.</summary>
         public static Material Mat(string name)
         {
-            return new Material(name);
+            if (!materials.TryGetValue(name, out var material))
+                materials[name] = material = new Material(name);
+            return material;
         }
+
+        static readonly System.Collections.Generic.Dictionary<string, Material> materials = new System.Collections.Generic.Dictionary<string, Material>();
 
         public static Texture Tex(string name)
         {

@@ -1,4 +1,5 @@
-// Engine stand-in: plain physics. Rigidbodies move in fixed steps with no gravity; boxes are taken
+// Engine stand-in: plain physics. Rigidbodies move in fixed steps; gravity is not simulated: a body
+// that uses it is held at its height, as the ground would hold it, and moves only across. Boxes are taken
 // as boxes aligned to the world axes around their rotated corners, spheres as spheres. A solid
 // contact stops a body at the surface, or bounces it back by its collider's material; pairs that
 // meet get OnTriggerEnter/OnCollisionEnter once and the matching Exit when they part.
@@ -80,7 +81,7 @@ namespace UnityEngine
         public float mass = 1;
         public float drag;
         public bool isKinematic;
-        public bool useGravity;
+        public bool useGravity = true;
         internal Vector3 m_Velocity;
         internal Vector3 m_Acceleration;
         internal Vector3 m_VelocityChange;
@@ -282,6 +283,8 @@ namespace UnityEngine
                 rb.m_Velocity += rb.m_Acceleration * dt + rb.m_VelocityChange;
                 rb.m_Acceleration = rb.m_VelocityChange = Vector3.zero;
                 rb.m_Velocity *= Mathf.Clamp01(1 - rb.drag * dt);
+                if (rb.useGravity)
+                    rb.m_Velocity.y = 0;
                 var move = rb.m_Velocity * dt;
                 int steps = Mathf.Max(1, Mathf.CeilToInt(move.magnitude / MaxStep));
                 for (int i = 0; i < steps; i++)

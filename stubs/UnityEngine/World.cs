@@ -204,7 +204,7 @@ namespace UnityEngine
         {
             for (var t = from.GetType(); t != typeof(Object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Copyable(f.FieldType))
+                    if (!f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Copyable(f.FieldType))
                         f.SetValue(to, Copy(f.GetValue(from), map));
         }
 
