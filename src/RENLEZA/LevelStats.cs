@@ -27,8 +27,8 @@ namespace RENLEZA
             campaignStats = new int[WORLDS_COUNT, LEVELS_COUNT];
             survivalStats = new int[WORLDS_COUNT, LEVELS_COUNT];
 
-            // Copies old per-level keys into the world_type_level format whenever Level0 is above
-            // zero; the old keys are never removed, so this runs again on each start.
+            // Copies old per-level keys into the world_type_level format when Level0 is above zero;
+            // Level0 is then cleared, so later starts keep the stars won since.
             if (PlayerPrefsPlus.GetInt("Level0") > 0)
             {
                 for (int i = 0; i < LEVELS_COUNT; ++i)
@@ -37,6 +37,7 @@ namespace RENLEZA
                     // Writes campaign keys for world 1 with 1-based level numbers.
                     PlayerPrefsPlus.SetInt((1) + "_" + 1 + "_" + (i + 1), stars);
                 }
+                PlayerPrefsPlus.SetInt("Level0", 0);
             }
 
             if (!isInited)

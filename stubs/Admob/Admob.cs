@@ -1,4 +1,4 @@
-// Stand-in for the AdMob plugin's Admob (the ad SDK can't be had here, nor a network): interstitials that load and show at once, raising the plugin's events.
+// Stand-in for the AdMob plugin's Admob (the ad SDK can't be had here, nor a network): interstitials that load in half a second and show at once, raising the plugin's events.
 using UnityEngine;
 
 namespace admob {
@@ -35,12 +35,43 @@ namespace admob {
 			this.interstitialId = interstitialId;
 		}
 
+		/// <summary>
+		/// The SDK answers a load later, never inside the call: after LoadTime seconds.
+		/// </summary>
 		public void loadInterstitial() {
-			interstitialLoaded = !noFill;
-			if (interstitialLoaded)
-				Raise(AdmobEvent.onAdLoaded, string.Empty);
-			else
-				Raise(AdmobEvent.onAdFailedToLoad, "no fill");
+			if (answers == null) {
+				GameObject go = new GameObject("AdmobAnswers");
+				Object.DontDestroyOnLoad(go);
+				answers = go.AddComponent<Answers>();
+			}
+			bool filled = !noFill;
+			answers.Add(() => {
+				interstitialLoaded = filled;
+				Raise(filled ? AdmobEvent.onAdLoaded : AdmobEvent.onAdFailedToLoad, filled ? string.Empty : "no fill");
+			});
+		}
+
+		public const float LoadTime = 0.5f;
+
+		private Answers answers;
+
+		private class Answers : MonoBehaviour {
+			private readonly System.Collections.Generic.List<System.Action> pending = new System.Collections.Generic.List<System.Action>();
+			private readonly System.Collections.Generic.List<float> due = new System.Collections.Generic.List<float>();
+
+			public void Add(System.Action answer) {
+				pending.Add(answer);
+				due.Add(Time.unscaledTime + LoadTime);
+			}
+
+			void Update() {
+				while (pending.Count > 0 && due[0] <= Time.unscaledTime) {
+					System.Action answer = pending[0];
+					pending.RemoveAt(0);
+					due.RemoveAt(0);
+					answer();
+				}
+			}
 		}
 
 		/// <summary>

@@ -34,7 +34,7 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName)
         {
-            World.LoadScene(World.scenes.FindIndex(s => s.name == sceneName));
+            World.LoadScene(World.scenes.FindIndex(s => s.name == sceneName), sceneName);
         }
 
         internal static void RaiseLoaded(Scene scene)

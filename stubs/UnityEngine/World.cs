@@ -204,7 +204,7 @@ namespace UnityEngine
         {
             for (var t = from.GetType(); t != typeof(Object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (!f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Copyable(f.FieldType))
+                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Copyable(f.FieldType))
                         f.SetValue(to, Copy(f.GetValue(from), map));
         }
 
@@ -290,10 +290,10 @@ namespace UnityEngine
                 obj.m_Destroyed = true;
         }
 
-        internal static void LoadScene(int index)
+        internal static void LoadScene(int index, string name = null)
         {
             if (index < 0 || index >= scenes.Count)
-                Debug.LogError("Scene " + index + " couldn't be loaded because it has not been added to the build settings");
+                Debug.LogError("Scene '" + (name ?? index.ToString()) + "' couldn't be loaded because it is not in the build list");
             else
                 sceneToLoad = index;
         }
@@ -327,7 +327,7 @@ namespace UnityEngine
             }
             WakeAll(behaviours.GetRange(first, behaviours.Count - first));
             Application.isLoadingLevel = false;
-            SceneManager.RaiseLoaded(SceneManager.GetActiveScene());
+            Call(() => SceneManager.RaiseLoaded(SceneManager.GetActiveScene()));
         }
 
         static void Compact()

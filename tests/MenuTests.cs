@@ -1,0 +1,137 @@
+using System.Linq;
+using Ads;
+using Example;
+using RENLEZA;
+using RENLEZA.UI;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class MenuTests : GameTest
+    {
+        public MenuTests() : base(false)
+        {
+        }
+
+        static readonly string[] ToTankSelect = { "click PlayButton", "wait 0.5", "tap @Level1Open", "wait 1", "click NextButton", "wait 0.5" };
+        static readonly string[] ToBattle = ToTankSelect.Concat(new[] { "click FightButton", "wait 2" }).ToArray();
+
+        static AudioSource Music
+        {
+            get { return MusicPlayer.instance.GetComponent<AudioSource>(); }
+        }
+
+        static void Before(string printed, string first, string then)
+        {
+            int at = printed.IndexOf(first);
+            Assert.True(at >= 0 && printed.IndexOf(then, at) > at, first + " then " + then + " in:\n" + printed);
+        }
+
+        [Fact]
+        public void EscapeGoesBackToTheNodeItCameFrom()
+        {
+            Game.Start();
+            Assert.Contains("node tankSelect", Run(ToTankSelect.Append("look").ToArray()));
+            Assert.Contains("node map", Run("key Escape", "wait 0.5", "look"));
+            Assert.Contains("node main", Run("key Escape", "wait 0.5", "look"));
+        }
+
+        [Fact]
+        public void EscapeTwiceQuicklyShowsTheExitAdThenQuits()
+        {
+            Game.Start();
+            var printed = Run("key Escape", "key Escape", "wait 0.5");
+            Before(printed, "[ad] interstitial", "[quit]");
+            Assert.True(Host.HasQuit);
+        }
+
+        [Fact]
+        public void SlidersSaveTheVolumesAndShowMutedIcons()
+        {
+            Game.Start();
+            var screen = Run("click SettingsButton", "wait 0.5", "slide SoundSlider 0", "slide MusicSlider 0.3", "look");
+            Assert.Contains("sprite SoundOff", screen);
+            Assert.DoesNotContain("SoundOn", screen);
+            Assert.Contains("sprite MusicOn", screen);
+            Assert.Equal(0.3f, Music.volume);
+            Assert.Contains("sprite MusicOff", Run("slide MusicSlider 0", "look"));
+            Host.PrefsPath = prefs;
+            Assert.Equal(0f, MyUserSettings.SoundVolume);
+            Assert.Equal(0f, PlayerPrefs.GetFloat("MusicVolume", 1));
+        }
+
+        [Fact]
+        public void TapOnALockedLevelDoesNothingAndOnAnOpenOneChoosesIt()
+        {
+            Game.Start();
+            Run("click PlayButton", "wait 0.5");
+            LevelLoadingController.NextSingleLevel = 0;
+            var camera = Game.Find("MapCamera").transform;
+            camera.GetComponent<UIDraggableCamera>().Scroll(-0.03f);
+            float scrolled = camera.position.x;
+            var locked = new[] { "Level3Locked", "Level2Locked" }.First(name => Game.Find(name) != null);
+
+            Assert.Contains("node map", Run("tap @" + locked, "wait 1", "look"));
+            Assert.Equal(0, LevelLoadingController.NextSingleLevel);
+            Assert.Equal(scrolled, camera.position.x);
+
+            Run("tap @Level1Open", "wait 1");
+            Assert.Equal(1, LevelLoadingController.NextSingleLevel);
+            Assert.Equal(Game.Find("Level1").transform.position.x, camera.position.x, 1);
+            Assert.Contains("label LevelText: Level 1", Run("click NextButton", "wait 0.5", "look"));
+        }
+
+        [Fact]
+        public void ALockedTankCantBePlayedAndAFreeOneIsSelected()
+        {
+            Game.Start();
+            Run(ToTankSelect);
+            var locked = TankDataManager.instance.tanksData.First(t => t.level == 0);
+            var screen = Run("center " + locked.tankType + "Item", "look");
+            Assert.Contains("label " + locked.tankType + "ReqLevel: " + locked.reqLevel, screen);
+            Assert.DoesNotContain("FightButton", screen);
+
+            Assert.Contains("sprite FightButton", Run("center DevastatorItem", "look"));
+            Assert.Equal(TankType.Devastator, Player.instance.selectedTankType);
+        }
+
+        [Fact]
+        public void TheMenuLoadsAnInterstitialAndTheBattleShowsItBeforeTheLevel()
+        {
+            Game.Start();
+            Assert.True(AdsManager.instance.admob.iBannerIsLoaded);
+            var printed = Run(ToBattle);
+            Before(printed, "[ad] interstitial", "[scene] Level1");
+        }
+
+        [Theory]
+        [InlineData("exit", "[quit]")]
+        [InlineData("battleAd", "[scene] Level1")]
+        public void AnInterstitialThatFailsToLoadWhileAwaitedStillLetsTheMenuMoveOn(string node, string then)
+        {
+            admob.Admob.noFill = true;
+            Game.Start();
+            Run(ToTankSelect);
+            AdsManager.instance.LoadInterstitial(node);
+            Menu.instance.MoveTo(Game.Find(node).GetComponent<RENLEZA.UI.Nodes.MenuNode>());
+            var printed = Run("wait 1");
+            Assert.DoesNotContain("[ad] interstitial", printed);
+            Assert.Contains(then, printed);
+        }
+
+        [Fact]
+        public void MenuMusicPlaysAtTheMusicVolumeAndNothingAfterMutingIt()
+        {
+            PlayerPrefs.SetFloat("MusicVolume", 0.4f);
+            Game.Start();
+            Assert.Matches(@"\[scene\] Menu\n\[sound\] menu_theme_\d 0\.4", Printed.Replace("\r", ""));
+
+            var printed = Run(new[] { "click SettingsButton", "wait 0.5", "slide MusicSlider 0", "key Escape", "wait 0.5" }
+                .Concat(ToBattle).ToArray());
+            Assert.Contains("[scene] Level1", printed);
+            Assert.DoesNotMatch(@"\[sound\] \w+_theme", printed.Substring(printed.IndexOf("[scene] Level1")));
+            Assert.False(Music.isPlaying);
+        }
+    }
+}
