@@ -105,6 +105,17 @@ namespace Tests
             Before(printed, "[ad] interstitial", "[scene] Level1");
         }
 
+        [Fact]
+        public void WithAdsRemovedByAPaidPurchaseTheBattleStartsWithoutAnInterstitial()
+        {
+            Billing.BillingPurchase.paid = true;
+            Game.Start();
+            Assert.Contains("[billing] remove_ads paid", Run("click ShopButton", "wait 1", "click BuyButton", "click MenuButton", "wait 1"));
+            var printed = Run(ToBattle);
+            Assert.DoesNotContain("[ad] interstitial", printed);
+            Assert.Contains("[scene] Level1", printed);
+        }
+
         [Theory]
         [InlineData("exit", "[quit]")]
         [InlineData("battleAd", "[scene] Level1")]
