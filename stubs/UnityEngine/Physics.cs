@@ -2,7 +2,8 @@
 // that uses it is held at its height, as the ground would hold it, and moves only across. Boxes are taken
 // as boxes aligned to the world axes around their rotated corners, spheres as spheres. A solid
 // contact stops a body at the surface, or bounces it back by its collider's material; pairs that
-// meet get OnTriggerEnter/OnCollisionEnter once and the matching Exit when they part.
+// meet get OnTriggerEnter/OnCollisionEnter once and the matching Exit when they part. A lighter
+// body gives way to a heavier one.
 using System;
 using System.Collections.Generic;
 
@@ -314,7 +315,8 @@ namespace UnityEngine
             foreach (var a in own)
                 foreach (var b in colliders)
                 {
-                    if (a.isTrigger || b.isTrigger || !Collides(a, b) || b.attachedRigidbody == rb)
+                    var other = b.attachedRigidbody;
+                    if (a.isTrigger || b.isTrigger || !Collides(a, b) || other == rb || other != null && !other.isKinematic && other.mass < rb.mass)
                         continue;
                     float depth = Penetration(a, b, out var normal);
                     if (depth <= 0)
