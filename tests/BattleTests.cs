@@ -324,5 +324,18 @@ namespace Tests
             Assert.Equal(Bullet.CollisionResult.BounceUndestroyable, hits.First());
             Assert.Equal(4, clusters);
         }
+
+        [Fact]
+        public void SavedPowerUpsAreAppliedInTheNextBattleAndUsedUp()
+        {
+            PlayerPrefs.SetInt("PU_Speed", 1);
+            PlayerPrefs.SetInt("PU_Reflection", 1);
+            Fight();
+            var stats = TankDataManager.instance.GetTankData(TankType.BattleTank).currentStats;
+            Assert.Equal(stats.speed * 100 * 1.3f, Tank.GetComponent<RENLEZA.Game.Move.Moving>().maxSpeed, 3);
+            Assert.Equal(0.5f, Tank.GetComponent<Destroyable>().reflection);
+            Assert.Equal(0, PlayerPrefs.GetInt("PU_Speed"));
+            Assert.Equal(0, PlayerPrefs.GetInt("PU_Reflection"));
+        }
     }
 }

@@ -117,6 +117,23 @@ namespace Tests
         }
 
         [Theory]
+        [InlineData(true, false, "[ad] video rewardedVideoZone")]
+        [InlineData(false, true, "[ad] vungle video")]
+        [InlineData(false, false, "[ad] interstitial")]
+        public void ARewardedVideoFallsBackFromUnityAdsToVungleToAnInterstitial(bool unityAds, bool vungle, string shown)
+        {
+            UnityEngine.Advertisements.Advertisement.noFill = !unityAds;
+            Vungle.adAvailable = vungle;
+            Game.Start();
+            bool finished = false;
+            AdsManager.instance.OnRewardedVideoFinished += () => finished = true;
+            int from = Printed.Length;
+            AdsManager.instance.ShowVideo();
+            Assert.StartsWith(shown, Assert.Single(Printed.Substring(from).Split('\n'), l => l.StartsWith("[ad]")));
+            Assert.Equal(unityAds, finished);
+        }
+
+        [Theory]
         [InlineData("exit", "[quit]")]
         [InlineData("battleAd", "[scene] Level1")]
         public void AnInterstitialThatFailsToLoadWhileAwaitedStillLetsTheMenuMoveOn(string node, string then)
