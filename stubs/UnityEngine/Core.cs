@@ -31,18 +31,11 @@ namespace UnityEngine
 
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static int frameCount { get; private set; }
-
-        public static float realtimeSinceStartup
-        {
-            get { return unscaledTime; }
-        }
 
         internal static void Advance()
         {
             time += Host.FrameTime * scale;
             unscaledTime += Host.FrameTime;
-            frameCount++;
         }
 
         internal static void Reset()
@@ -50,7 +43,6 @@ namespace UnityEngine
             scale = 1;
             fixedDeltaTime = Host.FrameTime;
             time = unscaledTime = 0;
-            frameCount = 0;
         }
     }
 
@@ -66,7 +58,6 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -76,7 +67,7 @@ namespace UnityEngine
         static Touch[] touches = new Touch[0];
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static HashSet<KeyCode> frameKeys = new HashSet<KeyCode>();
-        static bool mouseDown, mouseUp;
+        static bool mouseDown;
 
         public static int touchCount
         {
@@ -95,16 +86,6 @@ namespace UnityEngine
             return button == 0 && mouseDown;
         }
 
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && mouseUp;
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && held.Count > 0;
-        }
-
         public static bool GetKeyDown(KeyCode key)
         {
             return frameKeys.Contains(key);
@@ -121,10 +102,7 @@ namespace UnityEngine
             int i = held.FindIndex(t => t.fingerId == fingerId);
             var touch = i >= 0 ? held[i] : new Touch { fingerId = fingerId };
             if (position.HasValue)
-            {
-                touch.deltaPosition = i >= 0 ? position.Value - touch.position : Vector2.zero;
                 touch.position = position.Value;
-            }
             touch.phase = phase;
             if (i >= 0)
                 held[i] = touch;
@@ -138,7 +116,6 @@ namespace UnityEngine
             frameKeys = new HashSet<KeyCode>(keysDown);
             keysDown.Clear();
             mouseDown = held.Exists(t => t.phase == TouchPhase.Began);
-            mouseUp = held.Exists(t => t.phase == TouchPhase.Ended);
             if (touches.Length > 0)
                 mousePosition = touches[touches.Length - 1].position;
         }
@@ -157,7 +134,7 @@ namespace UnityEngine
             touches = new Touch[0];
             keysDown.Clear();
             frameKeys.Clear();
-            mouseDown = mouseUp = false;
+            mouseDown = false;
             mousePosition = Vector3.zero;
         }
     }
@@ -182,11 +159,6 @@ namespace UnityEngine
             get { return false; }
         }
 
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
         public static bool isLoadingLevel { get; internal set; }
 
         public static void Quit()
@@ -198,11 +170,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message)
-        {
-            Host.Print("[log] " + message);
-        }
-
-        public static void LogWarning(object message)
         {
             Host.Print("[log] " + message);
         }
@@ -323,12 +290,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key))
-                Save();
         }
 
         public static void DeleteAll()

@@ -7,49 +7,20 @@ namespace UnityEngine
     {
         public const float PI = MathF.PI;
         public const float Infinity = float.PositiveInfinity;
-        public const float NegativeInfinity = float.NegativeInfinity;
         public const float Deg2Rad = MathF.PI / 180f;
         public const float Rad2Deg = 180f / MathF.PI;
-        public static readonly float Epsilon = float.Epsilon;
 
-        public static float Sin(float f) { return MathF.Sin(f); }
-        public static float Cos(float f) { return MathF.Cos(f); }
         public static float Tan(float f) { return MathF.Tan(f); }
-        public static float Asin(float f) { return MathF.Asin(f); }
-        public static float Acos(float f) { return MathF.Acos(f); }
-        public static float Atan(float f) { return MathF.Atan(f); }
         public static float Atan2(float y, float x) { return MathF.Atan2(y, x); }
         public static float Sqrt(float f) { return MathF.Sqrt(f); }
         public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int value) { return Math.Abs(value); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
 
-        public static float Min(params float[] values)
-        {
-            if (values == null || values.Length == 0)
-            {
-                return 0f;
-            }
-            float result = values[0];
-            for (int i = 1; i < values.Length; i++)
-            {
-                if (values[i] < result)
-                {
-                    result = values[i];
-                }
-            }
-            return result;
-        }
-
         public static float Max(params float[] values)
         {
-            if (values == null || values.Length == 0)
-            {
-                return 0f;
-            }
             float result = values[0];
             for (int i = 1; i < values.Length; i++)
             {
@@ -62,13 +33,6 @@ namespace UnityEngine
         }
 
         public static float Pow(float f, float p) { return MathF.Pow(f, p); }
-        public static float Exp(float power) { return MathF.Exp(power); }
-        public static float Log(float f) { return MathF.Log(f); }
-        public static float Log(float f, float p) { return MathF.Log(f, p); }
-        public static float Floor(float f) { return MathF.Floor(f); }
-        public static float Ceil(float f) { return MathF.Ceiling(f); }
-        public static float Round(float f) { return MathF.Round(f); }
-        public static int FloorToInt(float f) { return (int)MathF.Floor(f); }
         public static int CeilToInt(float f) { return (int)MathF.Ceiling(f); }
         public static int RoundToInt(float f) { return (int)MathF.Round(f); }
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
@@ -84,46 +48,21 @@ namespace UnityEngine
 
         public static int Clamp(int value, int min, int max)
         {
-            if (value < min)
-            {
-                return min;
-            }
-            return value > max ? max : value;
+            return value < min ? min : value > max ? max : value;
         }
 
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
-
-        public static float InverseLerp(float a, float b, float value)
-        {
-            if (a == b)
-            {
-                return 0f;
-            }
-            return Clamp01((value - a) / (b - a));
-        }
 
         public static float DeltaAngle(float current, float target)
         {
-            float delta = Repeat(target - current, 360f);
+            float delta = target - current - MathF.Floor((target - current) / 360f) * 360f;
             return delta > 180f ? delta - 360f : delta;
         }
 
         public static float LerpAngle(float a, float b, float t)
         {
             return a + DeltaAngle(a, b) * Clamp01(t);
-        }
-
-        public static float Repeat(float t, float length)
-        {
-            return Clamp(t - MathF.Floor(t / length) * length, 0f, length);
-        }
-
-        public static float PingPong(float t, float length)
-        {
-            float r = Repeat(t, length * 2f);
-            return length - Math.Abs(r - length);
         }
 
         public static float MoveTowards(float current, float target, float maxDelta)
@@ -133,12 +72,6 @@ namespace UnityEngine
                 return target;
             }
             return current + Sign(target - current) * maxDelta;
-        }
-
-        public static bool Approximately(float a, float b)
-        {
-            float tolerance = Max(1e-6f * Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-            return Math.Abs(b - a) < tolerance;
         }
     }
 }

@@ -109,14 +109,6 @@ namespace UnityEngine
                 m20 * p.x + m21 * p.y + m22 * p.z + m23);
         }
 
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            return new Vector3(
-                m00 * v.x + m01 * v.y + m02 * v.z,
-                m10 * v.x + m11 * v.y + m12 * v.z,
-                m20 * v.x + m21 * v.y + m22 * v.z);
-        }
-
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
             Vector3 xAxis = q * new Vector3(s.x, 0f, 0f);
@@ -129,22 +121,6 @@ namespace UnityEngine
             m.m03 = pos.x; m.m13 = pos.y; m.m23 = pos.z;
             m.m33 = 1f;
             return m;
-        }
-
-        public Matrix4x4 transpose
-        {
-            get
-            {
-                Matrix4x4 r = new Matrix4x4();
-                for (int i = 0; i < 4; i++)
-                {
-                    for (int j = 0; j < 4; j++)
-                    {
-                        r[i, j] = this[j, i];
-                    }
-                }
-                return r;
-            }
         }
 
         public Matrix4x4 inverse

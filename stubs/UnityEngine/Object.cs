@@ -353,10 +353,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && m_GameObject.IsLive; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -373,15 +369,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopAllCoroutines()
-        {
-            World.coroutines.RemoveAll(c => c.owner == this);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     public class YieldInstruction

@@ -22,10 +22,6 @@ namespace UnityEngine
             this.direction = direction.normalized;
         }
 
-        public Vector3 GetPoint(float distance)
-        {
-            return origin + direction * distance;
-        }
     }
 
     public struct RaycastHit
@@ -49,7 +45,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
 
         public Rigidbody rigidbody
         {
@@ -187,11 +182,6 @@ namespace UnityEngine
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
             ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
-        }
-
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-        {
-            return ignored[layer1, layer2];
         }
 
         internal static void Reset()

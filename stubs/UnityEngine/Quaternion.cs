@@ -200,28 +200,6 @@ namespace UnityEngine
             return Normalize(new Quaternion(a.x * u + b.x * t, a.y * u + b.y * t, a.z * u + b.z * t, a.w * u + b.w * t));
         }
 
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            a = Normalize(a);
-            b = Normalize(b);
-            double cos = Dot(a, b);
-            if (cos < 0.0)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-                cos = -cos;
-            }
-            if (cos > 0.9995)
-            {
-                return LerpUnclamped(a, b, t);
-            }
-            double theta = Math.Acos(Math.Min(cos, 1.0));
-            double sin = Math.Sin(theta);
-            float wa = (float)(Math.Sin((1.0 - t) * theta) / sin);
-            float wb = (float)(Math.Sin(t * theta) / sin);
-            return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
-        }
-
         public static Quaternion Normalize(Quaternion q)
         {
             float length = MathF.Sqrt(Dot(q, q));

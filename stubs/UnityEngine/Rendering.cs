@@ -62,8 +62,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public float intensity = 1;
-        public float range = 10;
-        public Color color = Color.white;
     }
 
     public class Material : Object
@@ -148,11 +146,6 @@ namespace UnityEngine
             return (int[])m_SubMeshes[submesh].Clone();
         }
 
-        public void SetTriangles(int[] triangles, int submesh)
-        {
-            m_SubMeshes[submesh] = (int[])triangles.Clone();
-        }
-
         internal static Mesh Cube()
         {
             var mesh = new Mesh { name = "Cube" };
@@ -207,12 +200,11 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool loop;
         float playedAt = -1;
 
         public bool isPlaying
         {
-            get { return playedAt >= 0 && clip != null && (loop || Time.unscaledTime - playedAt < clip.length); }
+            get { return playedAt >= 0 && clip != null && Time.unscaledTime - playedAt < clip.length; }
         }
 
         public void Play()

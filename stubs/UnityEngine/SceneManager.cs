@@ -16,11 +16,6 @@ namespace UnityEngine.SceneManagement
     {
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCountInBuildSettings
-        {
-            get { return World.scenes.Count; }
-        }
-
         public static Scene GetActiveScene()
         {
             int i = World.activeScene;

@@ -1,13 +1,12 @@
 // Engine stand-in: plain replacement of UnityEngine's Transform (hierarchy, local and world
 // position, rotation and scale).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [SerializeField] Vector3 m_LocalPosition;
         [SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
@@ -31,12 +30,6 @@ namespace UnityEngine
         {
             get { return m_LocalScale; }
             set { m_LocalScale = value; }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return m_LocalRotation.eulerAngles; }
-            set { m_LocalRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 position
@@ -135,19 +128,6 @@ namespace UnityEngine
             return m_Children[index];
         }
 
-        public Transform Find(string childName)
-        {
-            foreach (var child in m_Children)
-                if (child.name == childName)
-                    return child;
-            return null;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return new List<Transform>(m_Children).GetEnumerator();
-        }
-
         public void LookAt(Transform target)
         {
             LookAt(target.position);
@@ -165,11 +145,6 @@ namespace UnityEngine
             Rotate(Quaternion.Euler(eulers), relativeTo);
         }
 
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self)
-        {
-            Rotate(new Vector3(x, y, z), relativeTo);
-        }
-
         public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
         {
             if (relativeTo == Space.Self)
@@ -185,16 +160,6 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 point)
         {
             return localToWorldMatrix.MultiplyPoint3x4(point);
-        }
-
-        public Vector3 InverseTransformPoint(Vector3 point)
-        {
-            return worldToLocalMatrix.MultiplyPoint3x4(point);
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
         }
 
         public Vector3 InverseTransformDirection(Vector3 direction)
