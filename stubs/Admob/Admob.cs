@@ -56,19 +56,16 @@ namespace admob {
 		private Answers answers;
 
 		private class Answers : MonoBehaviour {
-			private readonly System.Collections.Generic.List<System.Action> pending = new System.Collections.Generic.List<System.Action>();
-			private readonly System.Collections.Generic.List<float> due = new System.Collections.Generic.List<float>();
+			private readonly System.Collections.Generic.List<(float due, System.Action answer)> pending = new System.Collections.Generic.List<(float, System.Action)>();
 
 			public void Add(System.Action answer) {
-				pending.Add(answer);
-				due.Add(Time.unscaledTime + LoadTime);
+				pending.Add((Time.unscaledTime + LoadTime, answer));
 			}
 
 			void Update() {
-				while (pending.Count > 0 && due[0] <= Time.unscaledTime) {
-					System.Action answer = pending[0];
+				while (pending.Count > 0 && pending[0].due <= Time.unscaledTime) {
+					System.Action answer = pending[0].answer;
 					pending.RemoveAt(0);
-					due.RemoveAt(0);
 					answer();
 				}
 			}

@@ -208,7 +208,7 @@ namespace UnityEngine
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in new[] { req.m_Type0, req.m_Type1 })
                     if (t != null && GetComponent(t) == null)
-                        AddComponent(t.IsAbstract && t == typeof(Collider) ? typeof(BoxCollider) : t);
+                        AddComponent(t == typeof(Collider) ? typeof(BoxCollider) : t);
             var c = Attach((Component)Activator.CreateInstance(type, true));
             World.Added(c);
             return c;

@@ -264,9 +264,12 @@ namespace UnityEngine
                         else if (c is Rigidbody rb && !rb.m_Destroyed)
                             bodies.Add(rb);
                     }
+            var bodyOf = new Dictionary<Collider, Rigidbody>();
+            foreach (var c in colliders)
+                bodyOf[c] = c.attachedRigidbody;
             var own = new Dictionary<Rigidbody, List<Collider>>();
             foreach (var rb in bodies)
-                own[rb] = colliders.FindAll(c => c.attachedRigidbody == rb);
+                own[rb] = colliders.FindAll(c => bodyOf[c] == rb);
             foreach (var rb in bodies)
             {
                 if (rb.isKinematic)
@@ -281,14 +284,14 @@ namespace UnityEngine
                 for (int i = 0; i < steps; i++)
                 {
                     rb.transform.position += move / steps;
-                    Resolve(rb, own[rb], colliders);
+                    Resolve(rb, own[rb], colliders, bodyOf);
                 }
             }
             var now = new HashSet<(Collider, Collider)>();
             foreach (var rb in bodies)
                 foreach (var a in own[rb])
                     foreach (var b in colliders)
-                        if (Collides(a, b) && b.attachedRigidbody != rb && Penetration(a, b, out _) > -Skin)
+                        if (Collides(a, b) && bodyOf[b] != rb && Penetration(a, b, out _) > -Skin)
                             now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
             var old = contacts;
             contacts = now;
@@ -300,12 +303,12 @@ namespace UnityEngine
                     Notify(pair.Item1, pair.Item2, false);
         }
 
-        static void Resolve(Rigidbody rb, List<Collider> own, List<Collider> colliders)
+        static void Resolve(Rigidbody rb, List<Collider> own, List<Collider> colliders, Dictionary<Collider, Rigidbody> bodyOf)
         {
             foreach (var a in own)
                 foreach (var b in colliders)
                 {
-                    var other = b.attachedRigidbody;
+                    var other = bodyOf[b];
                     if (a.isTrigger || b.isTrigger || !Collides(a, b) || other == rb || other != null && !other.isKinematic && other.mass < rb.mass)
                         continue;
                     float depth = Penetration(a, b, out var normal);

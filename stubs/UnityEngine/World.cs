@@ -127,7 +127,7 @@ namespace UnityEngine
         /// <summary>Sends Awake, OnEnable or OnDisable down a hierarchy whose liveness may have changed.</summary>
         internal static void ActivationChanged(GameObject go, bool wasLive)
         {
-            if (suspended > 0 || wasLive == go.IsLive && !go.IsLive)
+            if (suspended > 0 || !wasLive && !go.IsLive)
                 return;
             foreach (var t in go.GetComponentsInChildren<Transform>(true))
             {
