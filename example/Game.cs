@@ -23,8 +23,11 @@ namespace Example
             Host.AddScene("Boot", BootScene.Build);
             Host.AddScene("Menu", MenuScene.Build);
             Host.AddScene("Shop", ShopScene.Build);
-            Host.AddScene("Level1", () => LevelScene.Build(1));
-            Host.AddScene("Level2", () => LevelScene.Build(2));
+            for (int level = 1; level <= LevelScene.Count; level++)
+            {
+                int built = level;
+                Host.AddScene("Level" + built, () => LevelScene.Build(built));
+            }
             Host.Start();
             Host.Run(1);
         }

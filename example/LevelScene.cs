@@ -21,6 +21,8 @@ namespace Example
     public static class LevelScene
     {
         const int GroundLayer = 12;
+        /// <summary>The level scenes the build list holds; the last has no next level.</summary>
+        public const int Count = 2;
 
         public static void Build(int level)
         {
@@ -41,7 +43,7 @@ namespace Example
             follow.Height = 10;
             follow.constXMin = follow.constZMin = -100;
             follow.constXMax = follow.constZMax = 100;
-            Obj("AddGameMenu").Add<AddGameMenu>().gameMenuPref = GameMenuPrefab();
+            Obj("AddGameMenu").Add<AddGameMenu>().gameMenuPref = GameMenuPrefab(level);
 
             var events = Obj("GameEvents").Add<GameEvents>();
             events.teamStats1 = Stats(events.transform, Team.Team1);
@@ -216,7 +218,7 @@ namespace Example
         }
 
         /// <summary>The in-game menu that AddGameMenu adds: HUD and controls, pause, win and lose screens, the curtain.</summary>
-        static GameObject GameMenuPrefab()
+        static GameObject GameMenuPrefab(int level)
         {
             var prefab = Host.Prefab("GameMenu");
             var root = prefab.transform;
@@ -289,7 +291,8 @@ namespace Example
             win.gameObject.Add<GoldRewardFinalUI>().goldLabelUpdate = finalReward;
             Button<DoubleRewardButton>("DoubleButton", winPanel);
             MoveTo("VideoButton", winPanel, video);
-            MoveTo("NextLevelButton", winPanel, toNext);
+            if (level < Count)
+                MoveTo("NextLevelButton", winPanel, toNext);
             MoveTo("WinMenuButton", winPanel, toMenu);
             win.Shows(winPanel.gameObject);
             video.Event<NEShowVideo>();

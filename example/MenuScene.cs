@@ -69,7 +69,7 @@ namespace Example
             var world = Obj("Map");
             var tank = Model("MapTank", "green");
             tank.Add<TankRenderer>();
-            for (int level = 1; level <= 3; level++)
+            for (int level = 1; level <= LevelScene.Count; level++)
                 Marker(world.transform, level, map, tank, camera.GetComponent<Camera>());
             map.Shows(mapPanel, world);
             var toggle = map.Event<NEToggleComponents>();

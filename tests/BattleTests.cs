@@ -286,7 +286,7 @@ namespace Tests
             Assert.Contains("label LevelLabel: Level 2", screen);
         }
 
-        /// <summary>Run as a program of its own: a level 2 won here would open level 3 for every later test.</summary>
+        /// <summary>Run as a program of its own: level 2's stars stay out of later tests. The last level offers no next level.</summary>
         [Fact]
         public void InLevel2DestroyingTheBaseWinsWithEnemyTanksStillAbout()
         {
@@ -298,6 +298,7 @@ namespace Tests
             Assert.Contains("node WinMenu", screen);
             Assert.DoesNotContain("object EnemyBase ", screen);
             Assert.Contains("object EnemyTank1 ", screen);
+            Assert.DoesNotContain("NextLevelButton", screen);
         }
 
         [Fact]

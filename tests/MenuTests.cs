@@ -64,18 +64,16 @@ namespace Tests
         [Fact]
         public void TapOnALockedLevelDoesNothingAndOnAnOpenOneChoosesIt()
         {
+            // Run as a program of its own, so that Level2 is still locked whatever this process has won;
+            // NextButton is touched in a corner, away from the markers.
+            var locked = ExampleProcess.Run(prefs, "click PlayButton", "wait 0.5", "tap @Level2Locked", "wait 1", "click NextButton 0 0", "wait 0.5", "look");
+            Assert.Contains("label LevelText: Level 0", locked);
+
             Game.Start();
             Run("click PlayButton", "wait 0.5");
             LevelLoadingController.NextSingleLevel = 0;
             var camera = Game.Find("MapCamera").transform;
             camera.GetComponent<UIDraggableCamera>().Scroll(-0.03f);
-            float scrolled = camera.position.x;
-            var locked = new[] { "Level3Locked", "Level2Locked" }.First(name => Game.Find(name) != null);
-
-            Assert.Contains("node map", Run("tap @" + locked, "wait 1", "look"));
-            Assert.Equal(0, LevelLoadingController.NextSingleLevel);
-            Assert.Equal(scrolled, camera.position.x);
-
             Run("tap @Level1Open", "wait 1");
             Assert.Equal(1, LevelLoadingController.NextSingleLevel);
             Assert.Equal(Game.Find("Level1").transform.position.x, camera.position.x, 1);

@@ -41,7 +41,6 @@ namespace Tests
             for (int star = 1; star <= 3; star++)
                 Assert.Equal(star <= stars, screen.Contains("sprite Level1Star" + star + ": star"));
             Assert.Contains("shown Level2Open", screen);
-            Assert.Contains("shown Level3Locked", screen);
         }
 
         [Fact]
@@ -51,7 +50,7 @@ namespace Tests
             File.AppendAllLines(prefs, new[] { "i\t1_1_2\t2" });
             var screen = ExampleProcess.Run(prefs, "click PlayButton", "wait 0.5", "look");
             Assert.Contains("sprite Level2Star2: star", screen);
-            Assert.Contains("shown Level3Open", screen);
+            Assert.DoesNotContain("Level3", screen);
         }
     }
 }
