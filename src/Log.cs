@@ -30,6 +30,13 @@ public class Log : MonoBehaviour
 
 	void Awake()
 	{
+		// A later copy, such as one in a scene loaded again, removes itself.
+		if (_instance != null && _instance != this)
+		{
+			Destroy(gameObject);
+			return;
+		}
+		_instance = this;
 		style = new GUIStyle();
 		style.fontSize = 32;
 		style.normal.textColor = Color.green;

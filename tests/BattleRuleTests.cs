@@ -8,6 +8,7 @@ using RENLEZA.Game.Attack;
 using RENLEZA.Game.Attack.Targets;
 using RENLEZA.Game.Destroy;
 using RENLEZA.Game.Move;
+using RENLEZA.Game.Move.Patterns;
 using UnityEngine;
 using Xunit;
 using static Example.Build;
@@ -97,6 +98,27 @@ namespace Tests
         }
 
         [Fact]
+        public void APatrollingTankStopsAtEachWaypointItReaches()
+        {
+            Fight();
+            Shield();
+            var patrol = Game.Find("EnemyTank2").GetComponent<MovingByPatterns>();
+            var roam = Obj("RoamOnly").Add<MovementPatternOptions>();
+            roam.Options = new[] { new MovementPatternOptions.PatternOption { Pattern = Game.Find("PatrolArea").GetComponent<MPRoamArea>(), Chance = 1 } };
+            patrol.SetOptions(roam);
+            patrol.RequestChangeWaypoint();
+            int stops = 0;
+            for (int i = 0; i < 400; i++)
+            {
+                var was = patrol.CurrentState;
+                Host.Frame();
+                if (was == MovingByPatterns.State.Moving && patrol.CurrentState == MovingByPatterns.State.Waiting)
+                    stops++;
+            }
+            Assert.True(stops > 1, stops + " stops");
+        }
+
+        [Fact]
         public void AnEnemySeesThePlayerOnlyWhenNoWallStandsBetween()
         {
             Fight();
@@ -145,11 +167,11 @@ namespace Tests
         }
 
         [Fact]
-        public void AReboundingBulletBouncesOffAWallOnceThenBlowsUpIntoClustersThatKeepItsOwner()
+        public void AReboundingBulletBouncesOffAWallOnceThenBlowsUpIntoEvenlySpreadClustersThatKeepItsOwner()
         {
             Cube("North", null, new Vector3(0, 0.5f, 3), new Vector3(4, 1, 1));
             Cube("South", null, new Vector3(0, 0.5f, -3), new Vector3(4, 1, 1));
-            var hits = Fire(out var bullet, 1, 4);
+            var hits = Fire(out var bullet, 1, 3);
             var clusters = new List<Bullet>();
             for (int i = 0; i < 100 && clusters.Count == 0; i++)
             {
@@ -158,8 +180,11 @@ namespace Tests
             }
             Assert.Equal(new[] { Bullet.CollisionResult.BounceUndestroyable, Bullet.CollisionResult.HitUndestroyable }, hits);
             Assert.True(bullet == null);
-            Assert.Equal(4, clusters.Count);
+            Assert.Equal(3, clusters.Count);
             Assert.All(clusters, c => Assert.Equal(3, c.ownerID));
+            var angles = clusters.Select(c => c.transform.eulerAngles.y).OrderBy(y => y).ToList();
+            Assert.Equal(120, angles[1] - angles[0], 1);
+            Assert.Equal(120, angles[2] - angles[1], 1);
         }
 
         [Fact]
@@ -292,6 +317,18 @@ namespace Tests
             Game.Find("EnemyBase").GetComponent<Destroyable>().TakeDamage(4, -1);
             Game.Find("EnemyTank2").GetComponent<Destroyable>().TakeDamage(2, BattleID.playerID);
             Assert.Equal(10, reward.totalGoldReward);
+        }
+
+        [Fact]
+        public void SavedPowerUpsApplyInALevelLoadedBeforeAnyTankIsChosen()
+        {
+            Game.Start();
+            PlayerPrefs.SetInt("PU_Speed", 1);
+            LevelLoadingController.NextSingleLevel = 1;
+            LevelLoadingController.instance.StartGame();
+            Run("wait 1.5");
+            var stats = TankDataManager.instance.GetTankData(TankType.BattleTank).currentStats;
+            Assert.Equal(stats.speed * 100 * 1.3f, Tank.GetComponent<Moving>().maxSpeed, 3);
         }
 
         [Fact]

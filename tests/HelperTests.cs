@@ -86,6 +86,18 @@ namespace Tests
         }
 
         [Fact]
+        public void CombineChildrenShowsTheMergedMeshOnAnObjectWithItsOwnRenderer()
+        {
+            var crate = Cube("Crate", null, Vector3.zero, Vector3.one);
+            Cube("Lid", crate.transform, Vector3.up, Vector3.one);
+            crate.Add<CombineChildren>();
+            Host.Frame();
+            Host.Frame();
+            Assert.True(crate.GetComponent<Renderer>().enabled);
+            Assert.Equal(2 * 8, crate.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
+        }
+
+        [Fact]
         public void EnableRenderersTurnsChildRenderersBackOn()
         {
             var root = Obj("Combined");
@@ -309,6 +321,25 @@ namespace Tests
             Assert.Equal(4, fired.Count);
             Assert.All(fired, b => Assert.True(b.activeSelf && b.GetComponent<Bullet>().damage == 2));
             Assert.Equal(0, Host.ErrorCount);
+        }
+
+        [Fact]
+        public void PlayerTankFiresOncePerShotDelay()
+        {
+            var controls = Level(new PUController.PowerUps());
+            var tank = Tank();
+            var attacker = tank.GetComponent<AttackerPlayer>();
+            attacker.shotDelay = 0.5f;
+            var fired = new List<GameObject>();
+            attacker.OnShot += fired.Add;
+            Host.TouchDown(1, new Vector2(900, 360));
+            Host.Run(0.6f);
+            controls.Shot();
+            controls.Shot();
+            Assert.Single(fired);
+            Host.Run(0.6f);
+            controls.Shot();
+            Assert.Equal(2, fired.Count);
         }
     }
 }

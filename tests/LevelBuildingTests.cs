@@ -30,6 +30,10 @@ namespace Tests
             Assert.Equal("Collider", Assert.Single(barrier).name);
             Assert.Equal(new Vector3(4, 1, 1), barrier[0].transform.localScale);
             Assert.Equal(new Vector3(-4.5f, 0.5f, 0), barrier[0].transform.position);
+            var maker = Game.Find("Barrier").GetComponent<Utility.ColliderMaker>();
+            maker.enabled = false;
+            maker.enabled = true;
+            Assert.Single(Game.Find("Barrier").GetComponentsInChildren<Collider>());
         }
 
         [Fact]

@@ -38,6 +38,14 @@ namespace Tests
         }
 
         [Fact]
+        public void AButtonWithoutAScaleTweenActsAtOnce()
+        {
+            Game.Start();
+            Game.Find("SettingsButton").GetComponent<AnimatedButton>().tweenScale = null;
+            Assert.Contains("node settings", Run("click SettingsButton", "wait 0.5", "look"));
+        }
+
+        [Fact]
         public void EscapeTwiceQuicklyShowsTheExitAdThenQuits()
         {
             Game.Start();
@@ -62,7 +70,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TapOnALockedLevelDoesNothingAndOnAnOpenOneChoosesIt()
+        public void TapOnALockedLevelDoesNothingAndOnAnOpenOneChoosesItAndScrollsThereEachTime()
         {
             // Run as a program of its own, so that Level2 is still locked whatever this process has won;
             // NextButton is touched in a corner, away from the markers.
@@ -78,10 +86,14 @@ namespace Tests
             Assert.Equal(1, LevelLoadingController.NextSingleLevel);
             Assert.Equal(Game.Find("Level1").transform.position.x, camera.position.x, 1);
             Assert.Contains("label LevelText: Level 1", Run("click NextButton", "wait 0.5", "look"));
+            Run("wait 3", "key Escape", "wait 0.5");
+            camera.GetComponent<UIDraggableCamera>().Scroll(-0.03f);
+            Run("tap @Level1Open", "wait 1");
+            Assert.Equal(Game.Find("Level1").transform.position.x, camera.position.x, 1);
         }
 
         [Fact]
-        public void ALockedTankCantBePlayedAndAFreeOneIsSelected()
+        public void ALockedTankCantBePlayedAndAFreeOneIsSelectedAndAnItemUnlockedLaterTakesTouches()
         {
             Game.Start();
             Run(ToTankSelect);
@@ -92,6 +104,10 @@ namespace Tests
 
             Assert.Contains("sprite FightButton", Run("center DevastatorItem", "look"));
             Assert.Equal(TankType.Devastator, Player.instance.selectedTankType);
+
+            locked.Upgrade(); // unlocked, as a star on its required level does
+            Run("key Escape", "wait 0.5", "tap @Level1Open", "wait 1", "click NextButton", "wait 0.5");
+            Assert.True(Game.Find(locked.tankType + "Item").GetComponent<Collider>().enabled);
         }
 
         [Fact]
@@ -129,6 +145,17 @@ namespace Tests
             AdsManager.instance.ShowVideo();
             Assert.StartsWith(shown, Assert.Single(Printed.Substring(from).Split('\n'), l => l.StartsWith("[ad]")));
             Assert.Equal(unityAds, finished);
+        }
+
+        [Fact]
+        public void ALoadedRewardedVideoIsToldToItsOwnListenersNotTheInterstitials()
+        {
+            Game.Start();
+            var told = new System.Collections.Generic.List<string>();
+            AdsManager.instance.OnRewardedVideoLoaded += () => told.Add("video");
+            AdsManager.instance.OnInterstitialLoaded += () => told.Add("interstitial");
+            AdsManager.instance.onRewardedVideoLoaded();
+            Assert.Equal(new[] { "video" }, told);
         }
 
         [Theory]

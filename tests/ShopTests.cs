@@ -39,6 +39,18 @@ namespace Tests
         }
 
         [Fact]
+        public void BarsLeftUnassignedAreSkippedAndTheOthersStillMove()
+        {
+            Run(Enter, "wait 1");
+            var stats = Game.Find("StatsPanel").GetComponent<UITankStats>();
+            stats.speed = null;
+            Run("center HeavyTankItem", "wait 1");
+            var heavy = TankDataManager.instance.GetTankData(TankType.HeavyTank).currentStats;
+            Assert.Equal(heavy.health * 0.1, stats.hp.value, 3);
+            Assert.Equal(0, Host.ErrorCount);
+        }
+
+        [Fact]
         public void CentringALockedTankSpawnsItOpensItsNodeAndShowsItsRequiredLevel()
         {
             Run(Enter, "wait 1");

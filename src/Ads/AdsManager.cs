@@ -136,9 +136,9 @@ public class AdsManager : MonoBehaviour
 	public void onRewardedVideoLoaded()
 	{
 		Log.instance.Add("onRewardedVideoLoaded");
-		if(OnInterstitialLoaded != null)
+		if(OnRewardedVideoLoaded != null)
 		{
-			OnInterstitialLoaded();
+			OnRewardedVideoLoaded();
 		}
 	}
 

@@ -41,7 +41,7 @@ namespace RENLEZA
 				// A power-up counts as active if either the tank prefab's NetPlayerPowerUps grants
 				// it or the saved flag is set. The prefab is checked first, and the saved flag is
 				// only read when the prefab does not grant it.
-				if(currentTankData.tankPrefabTeam1 != null)
+				if(currentTankData != null && currentTankData.tankPrefabTeam1 != null)
 				{
 					value = currentTankData.tankPrefabTeam1.GetComponent<NetPlayerPowerUps>().PU_Health;
 				}
@@ -59,7 +59,7 @@ namespace RENLEZA
 			get
 			{
 				bool value = false;
-				if(currentTankData.tankPrefabTeam1 != null)
+				if(currentTankData != null && currentTankData.tankPrefabTeam1 != null)
 				{
 					value = currentTankData.tankPrefabTeam1.GetComponent<NetPlayerPowerUps>().PU_Speed;
 				}
@@ -77,7 +77,7 @@ namespace RENLEZA
 			get
 			{
 				bool value = false;
-				if(currentTankData.tankPrefabTeam1 != null)
+				if(currentTankData != null && currentTankData.tankPrefabTeam1 != null)
 				{
 					value = currentTankData.tankPrefabTeam1.GetComponent<NetPlayerPowerUps>().PU_Fire;
 				}
@@ -95,7 +95,7 @@ namespace RENLEZA
 			get
 			{
 				bool value = false;
-				if(currentTankData.tankPrefabTeam1 != null)
+				if(currentTankData != null && currentTankData.tankPrefabTeam1 != null)
 				{
 					value = currentTankData.tankPrefabTeam1.GetComponent<NetPlayerPowerUps>().PU_Reflection;
 				}
@@ -113,7 +113,7 @@ namespace RENLEZA
 			get
 			{
 				bool value = false;
-				if(currentTankData.tankPrefabTeam1 != null)
+				if(currentTankData != null && currentTankData.tankPrefabTeam1 != null)
 				{
 					value = currentTankData.tankPrefabTeam1.GetComponent<NetPlayerPowerUps>().PU_BouncyBullets;
 				}
@@ -131,7 +131,7 @@ namespace RENLEZA
 			get
 			{
 				bool value = false;
-				if(currentTankData.tankPrefabTeam1 != null)
+				if(currentTankData != null && currentTankData.tankPrefabTeam1 != null)
 				{
 					value = currentTankData.tankPrefabTeam1.GetComponent<NetPlayerPowerUps>().PU_HeavyBullets;
 				}
@@ -149,7 +149,7 @@ namespace RENLEZA
 			get
 			{
 				bool value = false;
-				if(currentTankData.tankPrefabTeam1 != null)
+				if(currentTankData != null && currentTankData.tankPrefabTeam1 != null)
 				{
 					value = currentTankData.tankPrefabTeam1.GetComponent<NetPlayerPowerUps>().PU_ClusterBullets;
 				}
@@ -167,7 +167,7 @@ namespace RENLEZA
 			get
 			{
 				bool value = false;
-				if(currentTankData.tankPrefabTeam1 != null)
+				if(currentTankData != null && currentTankData.tankPrefabTeam1 != null)
 				{
 					value = currentTankData.tankPrefabTeam1.GetComponent<NetPlayerPowerUps>().PU_SniperBullets;
 				}
@@ -186,7 +186,7 @@ namespace RENLEZA
 		/// </summary>
 		public void RemovePU()
 		{
-			if(currentTankData.tankPrefabTeam1 != null)
+			if(currentTankData != null && currentTankData.tankPrefabTeam1 != null)
 			{
 				NetPlayerPowerUps netPlayerPowerUps = currentTankData.tankPrefabTeam1.GetComponent<NetPlayerPowerUps>();
 				if(!netPlayerPowerUps.PU_Health)

@@ -36,6 +36,10 @@ namespace Utility
                     {
                         DestroyImmediate(c);
                     }
+                    else
+                    {
+                        DestroyImmediate(c.gameObject);
+                    }
                 }
 
                 // The collider sits at the midpoint, on the fixed height 0.5.

@@ -145,7 +145,7 @@ namespace RENLEZA.Game
 
             for (int i = 0; i < clusters; i++)
             {
-                clusterForward.y += nextClusterAngle * i;
+                clusterForward.y += nextClusterAngle;
 
                 GameObject cluster = (GameObject)Instantiate(clusterPrefab, tform.position, Quaternion.Euler(clusterForward));
                 // Clusters inherit the owner so damage and kills go to the shooter.

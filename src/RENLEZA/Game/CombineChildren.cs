@@ -84,8 +84,9 @@ namespace RENLEZA.Game {
 					}
 				}
 				
-				// In the editor renderers are only disabled; in play they are destroyed.
-				if(Application.isEditor) {
+				// In the editor, and on this object, whose renderer may show the merged mesh,
+				// renderers are only disabled; in play the others are destroyed.
+				if(Application.isEditor || curRenderer.gameObject == gameObject) {
 					curRenderer.enabled = false;
 				}
 				else {

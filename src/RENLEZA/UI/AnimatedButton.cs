@@ -51,7 +51,7 @@ namespace RENLEZA.UI
                 SetTexture(pressed);
             }
             // Without a scale tween, the action runs at once.
-            if (changeScale)
+            if (changeScale && tweenScale)
             {
                 tweenScale.PlayForward();
             }

@@ -28,6 +28,7 @@ namespace RENLEZA.UI
         {
             targetPosition = targetPos;
             targetPosition.y = 0;
+            dampimg = false;
             enabled = true;
         }
 
@@ -46,7 +47,7 @@ namespace RENLEZA.UI
             // The step is proportional to the distance, capped at ±5, so at most 0.025 per frame.
             draggableCamera.Scroll(-0.005f * Mathf.Clamp(distX, -5.0f, 5.0f));
 
-            if (dampimg == false && distX < 1)
+            if (dampimg == false && Mathf.Abs(distX) < 1)
             {
                 dampimg = true;
                 dampTimer = 0;

@@ -66,6 +66,7 @@ namespace RENLEZA.UI
             if (GameEvents.instance != null)
             {
                 GameEvents.instance.OnGameOver -= OnGameOver;
+                GameEvents.instance.OnGameStarted -= ShowGameGUI;
             }
 
             if (NetLevelSetup.Instance != null)

@@ -25,7 +25,7 @@ namespace RENLEZA.UI
         private void CheckLocked()
         {
             // Level 0 means not owned yet; the item shows the required level and its collider is
-            // turned off.
+            // turned off until it is owned.
             if (tankData.level == 0)
             {
                 lockedWidget.SetActive(true);
@@ -37,6 +37,7 @@ namespace RENLEZA.UI
             {
                 lockedWidget.SetActive(false);
                 unlockedWidget.SetActive(true);
+                GetComponent<Collider>().enabled = true;
             }
         }
 

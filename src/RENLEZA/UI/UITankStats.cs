@@ -84,8 +84,7 @@ namespace RENLEZA.UI {
 					actionButtonWidget.SetActive(false);
 			}
 			
-			// Animates only when at least one bar is assigned; UpdateProgressBars still uses all
-			// four.
+			// Animates only when at least one bar is assigned; UpdatePBValue skips the others.
 			if(hp || speed || fireRate || damage)
 				dirty = true;
 		}
@@ -106,6 +105,8 @@ namespace RENLEZA.UI {
 		/// Moves the bar 0.01 toward the target per call; the clamp stops it at the target.
 		/// </summary>
 		bool UpdatePBValue(float targetValue, UIProgressBar pb) {
+			if(pb == null)
+				return true;
 			float max = 0f;
 			float min = 0f;
 			if(pb.value >= targetValue) {

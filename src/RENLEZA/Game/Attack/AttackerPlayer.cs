@@ -30,6 +30,9 @@ namespace RENLEZA.Game.Attack
 
             tankTower.UpdateTowerRotation();
 
+            if (shotTimer < shotDelay)
+                shotTimer += ds.dTime;
+
             // The cooldown lifts only once cooldownTimer has drained to zero or below.
             if (cooldownTimer > 0)
                 cooldownTimer -= ds.dTime;
@@ -63,6 +66,14 @@ namespace RENLEZA.Game.Attack
             if (cooldownTimer > cooldownTime)
             {
                 cooldown = true;
+            }
+        }
+
+        void OnDestroy()
+        {
+            if (PlayerControls.Instance)
+            {
+                PlayerControls.Instance.OnPlayerShot -= PlayerControls_OnPlayerShot;
             }
         }
     }

@@ -74,7 +74,7 @@ namespace RENLEZA.Game.UI
         void CreateHealthIcons()
         {
             // Adds only the icons past the current count, so existing ones keep their places.
-            for (int i = 0; i < playerDestroyable.HpCurrent; i++)
+            for (int i = 0; i < Mathf.RoundToInt(playerDestroyable.HpCurrent); i++)
             {
                 if (i >= healths.Count)
                 {

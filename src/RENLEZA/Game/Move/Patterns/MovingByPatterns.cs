@@ -85,8 +85,7 @@ namespace RENLEZA.Game.Move.Patterns
 
             bool needNewPattern = false;
             needNewPattern |= CurrentPattern == null;
-            // Evaluated even when CurrentPattern is null, so a null pattern throws here.
-            needNewPattern |= !CurrentPattern.CanProvideDestination(this);
+            needNewPattern = needNewPattern || !CurrentPattern.CanProvideDestination(this);
             if (needNewPattern)
                 SetPattern(CurrentOptions.GetNextPattern(this, CurrentPattern));
         }
@@ -130,6 +129,7 @@ namespace RENLEZA.Game.Move.Patterns
             // unchanged.
             if (moveDir.sqrMagnitude > 0.1f)
                 moving.SetMovement(moveDir.normalized);
+            CurrentState = State.Moving;
             // Requires an Attacker with a tower on this object.
             gameObject.GetComponent<Attack.Attacker>().tankTower.UpdateTowerRotation();
         }
