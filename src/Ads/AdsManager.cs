@@ -40,7 +40,7 @@ public class AdsManager : MonoBehaviour
 		{
 			if(_instance == null)
 			{
-				_instance = FindObjectOfType<AdsManager>();;
+				_instance = FindObjectOfType<AdsManager>();
 			}
 			return _instance;
 		}

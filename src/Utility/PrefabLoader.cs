@@ -12,9 +12,9 @@ namespace Utility
         /// </summary>
         void Awake()
         {
-            GameObject gameObject = (GameObject)Instantiate(this.prefab, base.transform.position, base.transform.rotation);
-            gameObject.transform.parent = base.transform.parent;
-            Destroy(base.gameObject);
+            GameObject spawned = (GameObject)Instantiate(prefab, transform.position, transform.rotation);
+            spawned.transform.parent = transform.parent;
+            Destroy(gameObject);
         }
 
     }

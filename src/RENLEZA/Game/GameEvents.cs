@@ -127,7 +127,7 @@ namespace RENLEZA.Game
             yield return new WaitForEndOfFrame();
 
             // Any winner other than the player's team counts as a loss.
-            GameResult gameResult = (GameResult)((PlayerTeam == winner) ? GameResult.Victory : GameResult.Defeat);
+            GameResult gameResult = (PlayerTeam == winner) ? GameResult.Victory : GameResult.Defeat;
 
             if (OnGameOver != null)
                 OnGameOver(gameResult);
