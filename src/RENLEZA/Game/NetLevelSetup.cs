@@ -77,13 +77,9 @@ namespace RENLEZA.Game
                 {
                         state = State.InstantiatePlayer;
 
-                        var team1 = (Team)team;
-
-                        GameObject newPlayer = null;
-
                         // The tank type comes from Player.instance, which must exist here.
-                        newPlayer = InstController.instance.InstantiatePlayer(Player.instance.selectedTankType,
-                                team1, startPos);
+                        GameObject newPlayer = InstController.instance.InstantiatePlayer(Player.instance.selectedTankType,
+                                (Team)team, startPos);
 
                         if (OnInitCompleted != null)
                                 OnInitCompleted(newPlayer);

@@ -119,12 +119,11 @@ namespace RENLEZA.Game.Move.Patterns
             CurrentDestination = CurrentPattern.GetNextDestination(this);
             Rigidbody rb = moving.GetComponent<Rigidbody>();
             Transform tform = moving.transform;
-            Vector3 dest = CurrentDestination;
             
             // Speed uses the frame time at the moment of the call, so the push varies with frame
             // rate.
-            rb.velocity = (dest - tform.position).normalized * moving.maxSpeed * Time.deltaTime * 0.05f;
-            Vector3 moveDir = dest - tform.position;
+            rb.velocity = (CurrentDestination - tform.position).normalized * moving.maxSpeed * Time.deltaTime * 0.05f;
+            Vector3 moveDir = CurrentDestination - tform.position;
             // A destination within about 0.32 units leaves the previous movement direction
             // unchanged.
             if (moveDir.sqrMagnitude > 0.1f)
