@@ -79,32 +79,32 @@ namespace Utility
         {
             // This object itself comes first in the result, so the scan starts at index 1 and
             // needs at least one child. Grandchildren count too.
-            var tspms = gameObject.GetComponentsInChildren<Transform>();
+            var transforms = gameObject.GetComponentsInChildren<Transform>();
             
-            var l = tspms[1];
-            var r = tspms[1];
+            var l = transforms[1];
+            var r = transforms[1];
 
-            var t = tspms[1];
-            var b = tspms[1];
+            var t = transforms[1];
+            var b = transforms[1];
 
-            for (int i = 1; i < tspms.Length; i++)
+            for (int i = 1; i < transforms.Length; i++)
             {
-                if (tspms[i].position.x < l.position.x)
+                if (transforms[i].position.x < l.position.x)
                 {
-                    l = tspms[i];
+                    l = transforms[i];
                 }
-                if (tspms[i].position.x > r.position.x)
+                if (transforms[i].position.x > r.position.x)
                 {
-                    r = tspms[i];
+                    r = transforms[i];
                 }
 
-                if (tspms[i].position.z < t.position.z)
+                if (transforms[i].position.z < t.position.z)
                 {
-                    t = tspms[i];
+                    t = transforms[i];
                 }
-                if (tspms[i].position.z > b.position.z)
+                if (transforms[i].position.z > b.position.z)
                 {
-                    b = tspms[i];
+                    b = transforms[i];
                 }
             }
              // The wider of the two spreads, x or z, picks the ends.

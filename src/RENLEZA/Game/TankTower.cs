@@ -8,7 +8,7 @@ namespace RENLEZA.Game
     /// </summary>
     public class TankTower : MonoBehaviour
     {
-        public delegate void shot(GameObject bulllet);
+        public delegate void shot(GameObject bullet);
         public event shot OnShot;
 
         public GameObject bulletPrefab;

@@ -10,7 +10,7 @@ namespace RENLEZA.UI
         UIDraggableCamera draggableCamera;
         public float dampTime = 3;
 
-        bool dampimg;
+        bool damping;
         float dampTimer;
 
         void Awake()
@@ -28,7 +28,7 @@ namespace RENLEZA.UI
         {
             targetPosition = targetPos;
             targetPosition.y = 0;
-            dampimg = false;
+            damping = false;
             enabled = true;
         }
 
@@ -47,14 +47,14 @@ namespace RENLEZA.UI
             // The step is proportional to the distance, capped at ±5, so at most 0.025 per frame.
             draggableCamera.Scroll(-0.005f * Mathf.Clamp(distX, -5.0f, 5.0f));
 
-            if (dampimg == false && Mathf.Abs(distX) < 1)
+            if (damping == false && Mathf.Abs(distX) < 1)
             {
-                dampimg = true;
+                damping = true;
                 dampTimer = 0;
             }
 
             // Keeps scrolling for dampTime seconds after getting close, then disables itself.
-            if (dampimg)
+            if (damping)
             {
                 dampTimer += Time.deltaTime;
                 if (dampTimer >= dampTime)

@@ -8,7 +8,7 @@ namespace RENLEZA.Game.Attack
     /// </summary>
     public class Attacker : MonoBehaviour
     {
-        public delegate void shot(GameObject bulllet);
+        public delegate void shot(GameObject bullet);
 
         public event shot OnShot;
 

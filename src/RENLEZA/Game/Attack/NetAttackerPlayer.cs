@@ -30,9 +30,9 @@ namespace RENLEZA.Game.Attack
                         OnShot += NetAttackerPlayer_OnShot;
                 }
 
-                void NetAttackerPlayer_OnShot(GameObject bulllet)
+                void NetAttackerPlayer_OnShot(GameObject bulletObject)
                 {
-                        var bullet = bulllet.GetComponent<Bullet>();
+                        var bullet = bulletObject.GetComponent<Bullet>();
                         // The relayed bullet object must carry a Bullet component.
                         bullet.ownerID = host.battleID.id;
                 }
