@@ -45,12 +45,12 @@ namespace RENLEZA.UI
             if (available)
             {
                 // With no level chosen yet, the camera centres on the first open level that has no
-                // stars and whose next level has none, or on level 50.
+                // stars and whose next level has none, or on the last level.
                 if (LevelLoadingController.NextSingleLevel == 0)
                 {
                     if ((LevelStats.GetLevelStats(1, level + 1, LevelStats.LevelType.Campaign) <= 0
                         && LevelStats.GetLevelStats(1, level, LevelStats.LevelType.Campaign) == 0)
-                        || level == 50)
+                        || level == LevelStats.LEVELS_COUNT)
                     {
                         CenterCamera(true);
                     }
